@@ -93,7 +93,8 @@ public static class Host
         Engine.Frame(frame);
     }
 
-    private static GameObject Find(string name)
+    /// <summary>The shown object of that name.</summary>
+    public static GameObject Find(string name)
     {
         return Engine.objects.Find(o => o.name == name && o.activeInHierarchy);
     }

@@ -34,6 +34,7 @@ public class ButtonManager : MonoBehaviour
         GameState.pauseGame = false;
         GameState.word = string.Empty;
         GameState.levelNumber = 0;
+        GameState.player1Points = 0;
         GameState.actualScene = str;
         Application.LoadLevel(str);
         GameState.restart = false;

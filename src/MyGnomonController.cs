@@ -619,6 +619,7 @@ public class MyGnomonController : MonoBehaviour {
 		// A new selector is made and setClocksPosition adds the pause widget and then calls
 		// generateBalloons, which re-registers the kept balloons.
 		gnomon = Instantiate(gnomonObj, pos, Quaternion.identity) as Gnomon;
+		gmc.myGnomon = gnomon;
 
 		GameState.pauseGame = false;
 

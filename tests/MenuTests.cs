@@ -12,18 +12,18 @@ public class MenuTests
     {
         Start();
         Press(Widgets()[2]);
-        Assert.NotNull(Find("Settings"));
+        Assert.NotNull(Host.Find("Settings"));
         Press(Widgets()[2]);
-        Assert.NotNull(Find("GameMode"));
+        Assert.NotNull(Host.Find("GameMode"));
         Assert.Equal(7, Widgets().Count);
         Press(Widgets()[0]);
-        Assert.NotNull(Find("Settings"));
+        Assert.NotNull(Host.Find("Settings"));
         Press(Widgets()[0]);
-        Assert.NotNull(Find("Welcome"));
+        Assert.NotNull(Host.Find("Welcome"));
         Do("call Welcome Credits");
         Assert.Equal("Credits", GameState.actualScene);
         Press(Widgets()[0]);
-        Assert.NotNull(Find("Welcome"));
+        Assert.NotNull(Host.Find("Welcome"));
     }
 
     [Fact]
@@ -65,7 +65,7 @@ public class MenuTests
 
     private static string Shown(string name)
     {
-        GameObject o = Find(name);
+        GameObject o = Host.Find(name);
         return o.GetComponent<UnityEngine.UI.InputField>()?.text ?? o.GetComponent<UnityEngine.UI.Text>().text;
     }
 
@@ -76,12 +76,12 @@ public class MenuTests
         Press(Widgets()[1]);
         Assert.Contains("(sound) click", output.ToString());
         Assert.False(GameState.audioOn);
-        Assert.Equal((null, true), (Find("AudioOn"), Find("AudioOff") != null));
+        Assert.Equal((null, true), (Host.Find("AudioOn"), Host.Find("AudioOff") != null));
         output.GetStringBuilder().Clear();
         Press(Widgets()[1]);
         Assert.DoesNotContain("(sound)", output.ToString());
         Assert.True(GameState.audioOn);
-        Assert.Equal((true, null), (Find("AudioOn") != null, Find("AudioOff")));
+        Assert.Equal((true, null), (Host.Find("AudioOn") != null, Host.Find("AudioOff")));
         Do("call Welcome OnMouseDown");
         Assert.False(GameState.audioOn);
         Assert.Equal(0f, AudioListener.volume);

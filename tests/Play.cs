@@ -49,11 +49,6 @@ static class Play
             Host.Command(c);
     }
 
-    public static GameObject Find(string name)
-    {
-        return Engine.objects.Find(o => o.name == name && o.activeInHierarchy);
-    }
-
     /// <summary>The shown widgets and balloons that still have a view, in the order they were made.</summary>
     public static List<GameObject> Widgets(string name = null)
     {
