@@ -70,7 +70,7 @@ public static class Host
                     Engine.Frame(frame);
                 return;
             case "look":
-                foreach (GameObject o in Engine.objects.ToArray())
+                foreach (GameObject o in Engine.objects)
                     if (o.transform.parent == null)
                         Look(o, "");
                 return;

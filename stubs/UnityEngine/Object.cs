@@ -13,7 +13,8 @@ namespace UnityEngine
 
         /// <summary>
         /// Clones a GameObject with its children and components and wakes the clone. Public fields are
-        /// copied as the engine's serializer copies them: generic ones only when they are Lists. Given a component, answers the clone's component of that type.
+        /// copied as the engine's serializer copies them: generic ones only when they are Lists.
+        /// Given a component, answers the clone's component of that type.
         /// </summary>
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
