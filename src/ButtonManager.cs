@@ -9,7 +9,7 @@ public class ButtonManager : MonoBehaviour
 
     void Start()
     {
-        path = Application.dataPath + @"\myGameData.txt";
+        path = Path.Combine(Application.dataPath, "myGameData.txt");
         dataToSave = string.Empty;
     }
 

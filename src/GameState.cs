@@ -45,7 +45,7 @@ public class GameState : MonoBehaviour
     {
         gameState = this;
         DontDestroyOnLoad(gameObject);
-        string path = Application.dataPath + @"\myGameData.txt";
+        string path = Path.Combine(Application.dataPath, "myGameData.txt");
         if (!File.Exists(path))
             return;
         string[] lines = File.ReadAllLines(path);

@@ -660,7 +660,7 @@ public class MyGnomonController : MonoBehaviour {
 								buttonManager.Settings();
 								Dbg.Trace(", Gnomon click 'ONE' on Welcome scene");
 							}
-						} else if(GameState.actualScene.CompareTo("Settings") == 0) {
+						} else if(GameState.actualScene.CompareTo("Settings") == 0 || GameState.actualScene.CompareTo("TwoPlayers") == 0) {
 							if(winner == 0) {
 								buttonManager.Back("Welcome");
 								Dbg.Trace(", Gnomon click 'Back' on Settings scene");

@@ -51,13 +51,13 @@ public class MenuTests
     [Fact]
     public void SettingsSavedOnQuitComeBackAtTheNextStart()
     {
-        string data = NewData();
+        string data = Directory.CreateDirectory(NewData()).FullName;
         Start(data);
         Do("call Welcome Settings", "type Name Mario", "call Settings Click_Ball",
            "call Settings setRotationSpeed 3", "call Settings setBalloonsSpeed 4", "call Settings StartGame", "escape");
         Assert.True(Engine.quit);
         Start(data);
-        File.Delete(data + @"\myGameData.txt");
+        Directory.Delete(data, true);
         Do("call Welcome Settings");
         Assert.Equal(new[] { "Mario", "3", "4" }, new[] { "Name", "RotationSpeed", "BalloonSpeed" }.Select(Shown));
         Assert.All(Widgets(), w => Assert.Equal("Ball(Clone)", w.name));
