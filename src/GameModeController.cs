@@ -321,9 +321,10 @@ public class GameModeController : MonoBehaviour
 
     /// <summary>
     /// On a fresh level, picks a random word of the given length and stores its index in
-    /// GameState.n. When GameState.word is already set, it reuses n to show the same picture and
-    /// returns GameState.word. Word and image lists of one length must share indexes. A length
-    /// outside 3–7 shows nothing, and on the fresh path returns an empty string with n set to 0.
+    /// GameState.wordIndex. When GameState.word is already set, it reuses wordIndex to show the
+    /// same picture and returns GameState.word. Word and image lists of one length must share
+    /// indexes. A length outside 3–7 shows nothing, and on the fresh path returns an empty string
+    /// with wordIndex set to 0.
     /// </summary>
     public string GetRandomWord(int NumberOfLetters)
     {
@@ -385,10 +386,10 @@ public class GameModeController : MonoBehaviour
                     break;
             }
             // Kept so a later call with GameState.word set shows the same image again.
-            GameState.n = index;
+            GameState.wordIndex = index;
             return word;
         }
-        index = GameState.n;
+        index = GameState.wordIndex;
         switch (NumberOfLetters)
         {
             case 3:

@@ -34,7 +34,7 @@ public class GameState : MonoBehaviour
     public static int nextCounter;
     public static int order;
     public static string word = string.Empty;
-    public static int n;
+    public static int wordIndex;
     public static GameObject currImage;
 
     /// <summary>

@@ -47,7 +47,7 @@ public class MyGnomonController : MonoBehaviour {
 	private string word;
 	private int wordCounter;
 	private int color0 = 50;
-	private int n;
+	private int number;
 	public float gap;
 	public float start;
 	public List<GameObject> instancesPlayer1;
@@ -80,7 +80,7 @@ public class MyGnomonController : MonoBehaviour {
 	// Gnomon parameters - Sequenze ballons
 
 	private int sequence = 1;
-	private bool flag;
+	private bool inOrder;
 
 	private char nextLetter;
 	private int nextLetterId;
@@ -114,22 +114,21 @@ public class MyGnomonController : MonoBehaviour {
 	// show the stars based on how much points has been signed by the
 	// player
 	private void showStars() {
-		// The local n hides the field of the same name used for the Numeri labels; it counts how
-		// far the score fell short of a perfect level.
+		// missed counts how far the score fell short of a perfect level.
 		int stars = 0;
-		int n = 0;
-		// A score of zero or below forces n to 10, which always gives zero stars. Example: 5
-		// balloons and 4 points leaves n at 1, so 2 stars; 5 balloons and 1 point leaves n at 4,
-		// so 1 star.
+		int missed = 0;
+		// A score of zero or below forces missed to 10, which always gives zero stars. Example: 5
+		// balloons and 4 points leaves missed at 1, so 2 stars; 5 balloons and 1 point leaves
+		// missed at 4, so 1 star.
 		if(GameState.player1Points > 0)
-			n = GameState.totBalloons - GameState.player1Points;
+			missed = GameState.totBalloons - GameState.player1Points;
 		else
-			n = 10;
-		if(n == 0) // 3 stars
+			missed = 10;
+		if(missed == 0) // 3 stars
 			stars = 3;
-		else if(n < 3) // 2 stars
+		else if(missed < 3) // 2 stars
 			stars = 2;
-		else if(n < 5) // 1 star
+		else if(missed < 5) // 1 star
 			stars = 1;
 		else
 			stars = 0;
@@ -414,7 +413,7 @@ public class MyGnomonController : MonoBehaviour {
 		
 		int counter;
 		// Numeri labels start from sequence, the next number the player must pick.
-		n = sequence;
+		number = sequence;
 		for(counter=0; counter<balloonToCreatePlayer1; ++counter) {
 			CreateBalloon(GameState.color1, counter, 1);
 		}
@@ -509,16 +508,16 @@ public class MyGnomonController : MonoBehaviour {
 		// if GameMode, set the text
 		if(GameState.gameMode == "Numeri") {
 			// if too long -5 on x
-			if( n >= 10)
+			if( number >= 10)
 				inst.transform.FindChild("Associated_Text").gameObject.transform.position =
 					new Vector3(inst.transform.FindChild("Associated_Text").gameObject.transform.position.x - 5,
 				                inst.transform.FindChild("Associated_Text").gameObject.transform.position.y,
 				                inst.transform.FindChild("Associated_Text").gameObject.transform.position.z);
-			inst.transform.FindChild("Associated_Text").gameObject.GetComponent<Text>().text = n.ToString();
+			inst.transform.FindChild("Associated_Text").gameObject.GetComponent<Text>().text = number.ToString();
 			// Yellow balloons get black text so the label can be read.
 			if(color == 2)
 				inst.transform.FindChild("Associated_Text").gameObject.GetComponent<Text>().color = Color.black;
-			n++;
+			number++;
 		} else if(GameState.gameMode == "Parole") {
 			inst.transform.FindChild("Associated_Text").gameObject.GetComponent<Text>().text = word[wordCounter]+"";
 			wordCounter++;
@@ -793,14 +792,14 @@ public class MyGnomonController : MonoBehaviour {
 		// check it against the requested order
 		if(GameState.order == 0) {
 			if(isTheSmallest(gameObject2)) {
-				flag = true;
+				inOrder = true;
 			}
 		} else if(GameState.order == 1) {
 			if(isTheBiggest(gameObject2)) {
-				flag = true;
+				inOrder = true;
 			}
 		}
-		if(flag) {
+		if(inOrder) {
 			// correct !
 			gmc.MoveTowards(gameObject2, true);
 			// remove baloon
@@ -811,9 +810,9 @@ public class MyGnomonController : MonoBehaviour {
 			Dbg.Trace(", click on wrong balloon");
 			GameState.player1Points--;
 		}
-		// flag is a field, so it must be cleared here or a later wrong pick would count as
+		// inOrder is a field, so it must be cleared here or a later wrong pick would count as
 		// correct.
-		flag = false;
+		inOrder = false;
 	}
 
 	// return true if go is the biggest balloon in the list
