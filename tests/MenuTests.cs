@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-/// <summary>The menu jobs, played through the example host from a fresh start.</summary>
+/// <summary>The menus, played through the example host from a fresh start.</summary>
 public class MenuTests
 {
     [Fact]
